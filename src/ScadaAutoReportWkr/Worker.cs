@@ -7,10 +7,10 @@ namespace ScadaAutoReportWkr
     /// </summary>
     public class Worker : BackgroundService
     {
-        private readonly Microsoft.Extensions.Logging.ILogger<Worker> logger;
+        private readonly ILogger<Worker> logger;
         private const int TaskDelay = 1000;
 
-        public Worker(Microsoft.Extensions.Logging.ILogger<Worker> logger)
+        public Worker(ILogger<Worker> logger)
         {
             this.logger = logger;
         }
